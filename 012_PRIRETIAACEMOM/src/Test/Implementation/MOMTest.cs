@@ -1,0 +1,124 @@
+using System;
+using PRIRETIA.ACE.LOG.Foundation;
+using PRIRETIA.ACE.MOM.Foundation;
+using System.Diagnostics.CodeAnalysis;
+
+namespace PRIRETIA.ACE.MOM.Test.Implementation
+{
+    /// <summary>
+    /// Sends test commands to the MOM process.
+    /// </summary>
+    public sealed class MOMTest : MBRO
+    {
+
+        private static readonly string MOM_Implementation_Name = "MOM";
+        private static readonly string MOM_Test_Name = "MOM.Test";
+
+        private IMOMTest IMOM;
+
+        private IMOM CLIMOM; // variable for CLI commands as opposed to TACC commands
+
+        public MOMTest()
+        {
+            //Ensure the directory is set to the assembly location
+            System.IO.Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+
+            // we need to initialize our service so it starts listening when objects are published
+            Communications.Initialize(false, MOM_Test_Name);
+            // we don't need to register anything, since we are just hooking on other services
+        }
+
+        public bool Connect()
+        {
+            try
+            {// try to connect
+                IMOM = Communications.ConnectToObject(MOM_Implementation_Name) as IMOMTest;
+            }
+            catch
+            {
+                // nothing we can do here
+            }
+            // return whether a valid, actionable object was obtained
+            return IMOM != null;
+        }
+        
+        // Connect function for CLI commands as well.
+        public bool CLIConnect()
+        {
+            try
+            {// try to connect
+                CLIMOM = Communications.ConnectToObject(MOM_Implementation_Name) as IMOM;
+            }
+            catch
+            {
+                // nothing we can do here
+            }
+            // return whether a valid, actionable object was obtained
+            return CLIMOM != null;
+        }
+
+        public void StartComponent(string component)
+        {
+            string[] parameters = { "Test", "start", component };
+            IMOM.ReceiveTestMessage(parameters);
+        }
+
+        public void StopComponent(string component)
+        {
+            string[] parameters = { "Test", "stop", component };
+            IMOM.ReceiveTestMessage(parameters);
+        }
+
+        public void Shutdown()
+        {
+            string[] parameters = { "Test", "shutdown" };
+            IMOM.ReceiveTestMessage(parameters);
+        }
+
+        public void LogOff()
+        {
+            string[] parameters = { "Test", "logoff" };
+            IMOM.ReceiveTestMessage(parameters);
+        }
+
+        public void FastUserSwitch()
+        {
+            string[] parameters = { "Test", "fastuserswitch" };
+            IMOM.ReceiveTestMessage(parameters);
+        }
+
+        public void Resume()
+        {
+            string[] parameters = { "Test", "resume" };
+            IMOM.ReceiveTestMessage(parameters);
+        }
+
+        public void ReStart()
+        {
+            string[] parameters = { "Test", "restart" };
+            IMOM.ReceiveTestMessage(parameters);
+        }
+
+        public void Install()
+        {
+            string[] parameters = { "Test", "install" };
+            IMOM.ReceiveTestMessage(parameters);
+        }
+
+        public void HandleTACCCommands(string[] command)
+        {
+            if (Connect())
+            {
+                IMOM.ReceiveTestMessage(command);
+            }
+        }
+
+        // function to support the CLI commands as well.
+        public void SendCLICommand(string command)
+        {
+            string[] command_array = { command };
+            CLIMOM.HandleCLICommand(command_array);
+        }  
+
+    }
+}
