@@ -23,6 +23,9 @@ namespace PRIRETIA.ACE.MOM.CCCStub.Implementation
     Quiesce,
     Exit,
     StartRunTime,
+    AckConnection,
+    NormalConnection,
+    BadConnection,
   }
 
   #region Stub CCC
@@ -219,6 +222,35 @@ namespace PRIRETIA.ACE.MOM.CCCStub.Implementation
       else if (ExitDebugAction == DebugAction.Exception)
       {
         throw new ApplicationException("Exit Exception");
+      }
+    }
+    #endregion
+
+    #region Connection
+    public void AckConnection()
+    {
+      StringDelegate del = ReportCommunication;
+      if (del != null)
+      {
+        del("-->Connection Acknowledged", EventType.AckConnection);
+      }
+    }
+
+    public void NormalConnection()
+    {
+      StringDelegate del = ReportCommunication;
+      if (del != null)
+      {
+        del("-->Normal Connection", EventType.NormalConnection);
+      }
+    }
+
+    public void BadConnection()
+    {
+      StringDelegate del = ReportCommunication;
+      if (del != null)
+      {
+        del("-->Bad Connection", EventType.BadConnection);
       }
     }
     #endregion

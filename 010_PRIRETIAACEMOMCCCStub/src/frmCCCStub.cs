@@ -165,7 +165,7 @@ namespace PRIRETIA.ACE.MOM.CCCStub
 
             if (eventType == EventType.BadConnection)
             {
-                DoExit();
+                BeginInvoke(new MethodInvoker(DoExit));
             }
             else if (eventType == EventType.AckConnection)
             {
