@@ -23,7 +23,7 @@ namespace ACEAssembly
       Rectangle bounds = new Rectangle(0, 0, width, height);
       if (source.PixelFormat != PixelFormat.Format24bppRgb)
         source = source.Clone(bounds, PixelFormat.Format24bppRgb);
-      Bitmap target = new Bitmap(width, height, source.PixelFormat);
+      Bitmap target = new Bitmap(width, height, PixelFormat.Format24bppRgb);
       BitmapData targetData = source.LockBits(bounds, ImageLockMode.ReadOnly,
                                       PixelFormat.Format24bppRgb);
       BitmapData outData = target.LockBits(bounds, ImageLockMode.ReadWrite,
@@ -69,7 +69,7 @@ namespace ACEAssembly
       Rectangle bounds = new Rectangle(0, 0, width, height);
       if (source.PixelFormat != PixelFormat.Format24bppRgb)
         source = source.Clone(bounds, PixelFormat.Format24bppRgb);
-      Bitmap target = new Bitmap(width, height, source.PixelFormat);
+      Bitmap target = new Bitmap(width, height, PixelFormat.Format24bppRgb);
       BitmapData targetData = source.LockBits(bounds, ImageLockMode.ReadOnly,
                                       PixelFormat.Format24bppRgb);
       BitmapData outData = target.LockBits(bounds, ImageLockMode.ReadWrite,
@@ -110,7 +110,7 @@ namespace ACEAssembly
       Rectangle bounds = new Rectangle(0, 0, width, height);
       if (source.PixelFormat != PixelFormat.Format24bppRgb)
         source = source.Clone(bounds, PixelFormat.Format24bppRgb);
-      Bitmap target = new Bitmap(width, height, source.PixelFormat);
+      Bitmap target = new Bitmap(width, height, PixelFormat.Format24bppRgb);
       BitmapData targetData = source.LockBits(bounds, ImageLockMode.ReadOnly,
                                       PixelFormat.Format24bppRgb);
       BitmapData outData = target.LockBits(bounds, ImageLockMode.ReadWrite,

@@ -61,7 +61,7 @@ namespace ACEAssembly
         float b = (float)v - 128;
 
         // Despite their names, the locals Y, U and V hold red, green and blue.
-        byte Y = (byte)Math.Max(Math.Min(1.1643835f * r + b * 1.5960271f, 255), 0);
+        byte Y = (byte)Math.Max(Math.Min(1.1643835f * r + b * 1.5960271f + 0.5f, 255), 0);
         byte U = (byte)Math.Max(Math.Min(1.1643835f * r - g * 0.3917616f - b * 0.8129681f + 0.5f, 255), 0);
         byte V = (byte)Math.Max(Math.Min(1.1643835f * r + g * 2.017231f + 0.5f, 255), 0);
 
