@@ -7,6 +7,8 @@ namespace PRIRETIA.ACE.TestSinkAspect
     public class AemTestAspect : BaseRuntime
     {
         //--------SINK MANAGER-----------
+        private static AemTestSinkManager SinkManager_;
+
         public static void Check(HAdapter adapter, string aspectFilter)
         {
             if (SinkManager_ == null)

@@ -745,11 +745,11 @@ namespace C4
                      {
                         switch (EventType_)
                         {
-                           case (int)C4ValueEventType.ValueChangesEvent:
+                           case (int)C4ValueEventType.Changed:
                               SubscribeToValueChangesEvent();
                               break;
 
-                           case (int)C4ValueEventType.ValueUpdatedEvent:
+                           case (int)C4ValueEventType.Updated:
                               SubscribeToValueUpdatedEvent();
                               break;
                         }
@@ -788,11 +788,11 @@ namespace C4
                      {
                         switch (EventType_)
                         {
-                           case (int)C4ValueEventType.ValueChangesEvent:
+                           case (int)C4ValueEventType.Changed:
                               UnSubscribeFromValueChangesEvent();
                               break;
 
-                           case (int)C4ValueEventType.ValueUpdatedEvent:
+                           case (int)C4ValueEventType.Updated:
                               UnSubscribeFromValueUpdatedEvent();
                               break;
                         }
@@ -829,11 +829,11 @@ namespace C4
                            Com_.RuntimeUpdatedEvent_ = null;
                            break;
 
-                        case (int)C4ValueEventType.ValueChangesEvent:
+                        case (int)C4ValueEventType.Changed:
                            UnSubscribeFromValueChangesEvent();
                            break;
 
-                        case (int)C4ValueEventType.ValueUpdatedEvent:
+                        case (int)C4ValueEventType.Updated:
                            UnSubscribeFromValueUpdatedEvent();
                            break;
                      }
