@@ -325,20 +325,6 @@ namespace PRIRETIA.ACE.CCC
             }
         }
 
-        IEnumerable<Aspect> Aspects()
-        {
-            foreach (Caste caste in Castes.Values)
-            {
-                foreach (Adapter adapter in caste.Adapters)
-                {
-                    foreach (Aspect aspect in adapter.Aspects)
-                    {
-                        yield return aspect;
-                    }
-                }
-            }
-        }
-
         static void Put(SAspect snapshot)
         {
             IAspect_OverDrive3 overDrive3 = snapshot.IAspect as IAspect_OverDrive3;

@@ -35,13 +35,22 @@ namespace PRIRETIA.ACE.CCC
 
         public void Apply(ApplyType applyType)
         {
+            foreach (Aspect aspect in Aspects())
+            {
+                aspect.Apply();
+            }
+        }
+
+        /// <summary>Every aspect of every adapter of every caste.</summary>
+        IEnumerable<Aspect> Aspects()
+        {
             foreach (Caste caste in Castes.Values)
             {
                 foreach (Adapter adapter in caste.Adapters)
                 {
                     foreach (Aspect aspect in adapter.Aspects)
                     {
-                        aspect.Apply();
+                        yield return aspect;
                     }
                 }
             }
