@@ -121,7 +121,6 @@ namespace PRIRETIA.ACE.AEM.Test
 
 	private void BindingTestStoper(object state)
 	{
-	    Thread.Sleep(TestFinishedTimeout_);
 	    EventQueue_.Enqueue(new BindingTestFinished());
 	    QueueSemaphore_.Release(1);
 	}
@@ -212,6 +211,10 @@ namespace PRIRETIA.ACE.AEM.Test
 
 		    object raw = EventQueue_.Dequeue();
 		    EventData eventData = raw as EventData;
+		    if(eventData == null)
+		    {
+			continue;
+		    }
 		    BindingDescriptor bindingDescritor = eventData.BindingDescritor;
 
 		    if(!Bindings_.ContainsKey(bindingDescritor))

@@ -76,7 +76,7 @@ namespace PRIRETIA.ACE.AEM.Test
                 if (sed.Name.Equals(testSourceEDescriptor.Name))
                     return false;
             this.SupportedEvents_.Add(testSourceEDescriptor);
-            return false;
+            return true;
         }
 
         public EventDescriptor CreateEvent(string eventDescription)
@@ -156,8 +156,13 @@ namespace PRIRETIA.ACE.AEM.Test
             Timer timer;
             foreach (EventToFire etf in eventsToFire)
             {
-                timer = new Timer(FireEvent,etf,etf.WaitBetweenEventsMs,etf.WaitBetweenEventsMs);
-                this.EventTimers_[etf.EventName] = timer;
+                lock (this)
+                {
+                    if (this.EventTimers_.TryGetValue(etf.EventName, out timer))
+                        timer.Dispose();
+                    timer = new Timer(FireEvent,etf,etf.WaitBetweenEventsMs,etf.WaitBetweenEventsMs);
+                    this.EventTimers_[etf.EventName] = timer;
+                }
             }
         }
 
@@ -168,8 +173,13 @@ namespace PRIRETIA.ACE.AEM.Test
             foreach (TestSourceEventDescriptor descriptor in this.SupportedEvents_)
             {
                 eventToFire = new EventToFire(descriptor.Name, int.MaxValue, waitBetweenEventsMs);
-                timer = new Timer(FireEvent, eventToFire, eventToFire.WaitBetweenEventsMs, eventToFire.WaitBetweenEventsMs);
-                this.EventTimers_[eventToFire.EventName] = timer;
+                lock (this)
+                {
+                    if (this.EventTimers_.TryGetValue(eventToFire.EventName, out timer))
+                        timer.Dispose();
+                    timer = new Timer(FireEvent, eventToFire, eventToFire.WaitBetweenEventsMs, eventToFire.WaitBetweenEventsMs);
+                    this.EventTimers_[eventToFire.EventName] = timer;
+                }
             }
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Threading;
@@ -172,7 +173,9 @@ namespace PRIRETIA.ACE.Tests
             EventManager_.Bind(binding);
             Fire(Sources_[0], theEvent, 1);
             EventManager_.Unbind(binding);
-            Assert.IsNull(manager.StartBindingsTest(50));
+            Stopwatch watch = Stopwatch.StartNew();
+            Assert.IsNull(manager.StartBindingsTest(1000));
+            Assert.Less(watch.ElapsedMilliseconds, 1900, "The bindings test ran past its time");
         }
 
         [Test]
@@ -191,6 +194,7 @@ namespace PRIRETIA.ACE.Tests
             {
                 EventManager_.Bind(binding);
             }
+            manager.ReportBindingCreated(bindings[0]); // a binding report in the queue counts for no action
 
             Fire(Sources_[0], events[0], 3);
             Fire(Sources_[0], events[1], 2); // bound to no action
@@ -216,8 +220,14 @@ namespace PRIRETIA.ACE.Tests
         }
 
         [Test]
-        public void TestSourceRejectsUnsupportedEventsAndMissingRegistryKey()
+        public void TestSourceAddsEachEventOnceAndRejectsUnsupportedEventsAndMissingRegistryKey()
         {
+            EventDescriptor added = Sources_[1].CreateEvent("AddedEvent");
+            Assert.IsTrue(Sources_[1].StartFiringEvent(added));
+            Assert.IsFalse(Sources_[1].StartFiringEvent(added));
+            Sources_[1].StopFiringEvent(added);
+
+
             AEMException error = Assert.Throws<AEMException>(
                 () => Sources_[0].FireEvents(new[] { new EventToFire("NoSuchEvent", 1, 1) }));
             Assert.AreEqual("Event NoSuchEvent is not supported", error.Message);
