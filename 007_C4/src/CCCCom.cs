@@ -721,83 +721,89 @@ namespace C4
          {
             add
             {
-               if (Destroyed_)
+               lock (Com_.SynchObject_)
                {
-                  throw new COMException("Connection Point has been destroyed", ConnectionPointDestroyed);
-               }
+                  if (Destroyed_)
+                  {
+                     throw new COMException("Connection Point has been destroyed", ConnectionPointDestroyed);
+                  }
 
-               switch (EventType_)
-               {
-                  case (int)C4RuntimeEventType.LanguageChanged:
-                     Com_.LanguageChangedEvent_ += value;
-                     break;
+                  switch (EventType_)
+                  {
+                     case (int)C4RuntimeEventType.LanguageChanged:
+                        Com_.LanguageChangedEvent_ += value;
+                        break;
 
-                  case (int)C4RuntimeEventType.RuntimeChanged:
-                     Com_.RuntimeChangedEvent_ += value;
-                     break;
+                     case (int)C4RuntimeEventType.RuntimeChanged:
+                        Com_.RuntimeChangedEvent_ += value;
+                        break;
 
-                  case (int)C4RuntimeEventType.RuntimeUpdated:
-                     Com_.RuntimeUpdatedEvent_ += value;
-                     break;
+                     case (int)C4RuntimeEventType.RuntimeUpdated:
+                        Com_.RuntimeUpdatedEvent_ += value;
+                        break;
 
-                  default:
-                     if (HandleEvent_ == null)
-                     {
-                        switch (EventType_)
+                     default:
+                        if (HandleEvent_ == null)
                         {
-                           case (int)C4ValueEventType.Changed:
-                              SubscribeToValueChangesEvent();
-                              break;
+                           switch (EventType_)
+                           {
+                              case (int)C4ValueEventType.Changed:
+                                 SubscribeToValueChangesEvent();
+                                 break;
 
-                           case (int)C4ValueEventType.Updated:
-                              SubscribeToValueUpdatedEvent();
-                              break;
+                              case (int)C4ValueEventType.Updated:
+                                 SubscribeToValueUpdatedEvent();
+                                 break;
+                           }
                         }
-                     }
-                     break;
-               }
+                        break;
+                  }
 
-               HandleEvent_ += value;
+                  HandleEvent_ += value;
+               }
             }
 
             remove
             {
-               if (Destroyed_)
+               lock (Com_.SynchObject_)
                {
-                  throw new COMException("Connection Point has been destroyed", ConnectionPointDestroyed);
-               }
+                  if (Destroyed_)
+                  {
+                     throw new COMException("Connection Point has been destroyed", ConnectionPointDestroyed);
+                  }
 
-               HandleEvent_ -= value;
+                  HandleEvent_ -= value;
 
-               switch (EventType_)
-               {
-                  case (int)C4RuntimeEventType.LanguageChanged:
-                     Com_.LanguageChangedEvent_ -= value;
-                     break;
+                  switch (EventType_)
+                  {
+                     case (int)C4RuntimeEventType.LanguageChanged:
+                        Com_.LanguageChangedEvent_ -= value;
+                        break;
 
-                  case (int)C4RuntimeEventType.RuntimeChanged:
-                     Com_.RuntimeChangedEvent_ -= value;
-                     break;
+                     case (int)C4RuntimeEventType.RuntimeChanged:
+                        Com_.RuntimeChangedEvent_ -= value;
+                        break;
 
-                  case (int)C4RuntimeEventType.RuntimeUpdated:
-                     Com_.RuntimeUpdatedEvent_ -= value;
-                     break;
+                     case (int)C4RuntimeEventType.RuntimeUpdated:
+                        Com_.RuntimeUpdatedEvent_ -= value;
+                        break;
 
-                  default:
-                     if (HandleEvent_ == null)
-                     {
-                        switch (EventType_)
+                     default:
+                        if (HandleEvent_ == null)
                         {
-                           case (int)C4ValueEventType.Changed:
-                              UnSubscribeFromValueChangesEvent();
-                              break;
+                           switch (EventType_)
+                           {
+                              case (int)C4ValueEventType.Changed:
+                                 UnSubscribeFromValueChangesEvent();
+                                 break;
 
-                           case (int)C4ValueEventType.Updated:
-                              UnSubscribeFromValueUpdatedEvent();
-                              break;
+                              case (int)C4ValueEventType.Updated:
+                                 UnSubscribeFromValueUpdatedEvent();
+                                 break;
+                           }
                         }
-                     }
-                     break;
+                        break;
+                  }
                }
             }
          }
@@ -818,15 +824,24 @@ namespace C4
                      switch (EventType_)
                      {
                         case (int)C4RuntimeEventType.LanguageChanged:
-                           Com_.LanguageChangedEvent_ = null;
+                           foreach (RuntimeEventDelegate handler in HandleEvent_.GetInvocationList())
+                           {
+                              Com_.LanguageChangedEvent_ -= handler;
+                           }
                            break;
 
                         case (int)C4RuntimeEventType.RuntimeChanged:
-                           Com_.RuntimeChangedEvent_ = null;
+                           foreach (RuntimeEventDelegate handler in HandleEvent_.GetInvocationList())
+                           {
+                              Com_.RuntimeChangedEvent_ -= handler;
+                           }
                            break;
 
                         case (int)C4RuntimeEventType.RuntimeUpdated:
-                           Com_.RuntimeUpdatedEvent_ = null;
+                           foreach (RuntimeEventDelegate handler in HandleEvent_.GetInvocationList())
+                           {
+                              Com_.RuntimeUpdatedEvent_ -= handler;
+                           }
                            break;
 
                         case (int)C4ValueEventType.Changed:

@@ -120,10 +120,16 @@ namespace C4.Tests
             Assert.AreEqual((int)C4Errors.HRESULT_CP_DESTROYED, Assert.Throws<COMException>(aspect.Destroy).ErrorCode);
             Assert.Throws<COMException>(() => aspect.HandleEvent += handler);
             Assert.AreNotSame(aspect, User_.GetConnectionPoint(C4ConnectionPointType.Dual, C4ValueEventType.Changed, Caste, Adapter, Aspect));
+            CCCCom.C4ConnectionPoint dualLanguage = Point(User_.GetConnectionPoint(C4ConnectionPointType.Dual, C4RuntimeEventType.LanguageChanged));
+            dualLanguage.HandleEvent += handler;
             for (int ii = 1; ii < points.Length; ii++)
             {
                 points[ii].Destroy();
             }
+            // the dual point of the same runtime event keeps its handler when the dispatch point goes
+            Com_.FireLanguageChanged("fr-FR");
+            Assert.AreEqual(new[] { "fr-FR" }, Take(events));
+            dualLanguage.Destroy();
             User_.Refresh();
             Com_.FireLanguageChanged("en-US");
             Assert.IsEmpty(Take(events));
