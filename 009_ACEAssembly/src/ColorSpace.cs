@@ -21,6 +21,7 @@ namespace ACEAssembly
       int width = source.Width;
       int height = source.Height;
       Rectangle bounds = new Rectangle(0, 0, width, height);
+      Bitmap original = source;
       if (source.PixelFormat != PixelFormat.Format24bppRgb)
         source = source.Clone(bounds, PixelFormat.Format24bppRgb);
       Bitmap target = new Bitmap(width, height, PixelFormat.Format24bppRgb);
@@ -59,6 +60,8 @@ namespace ACEAssembly
       // Both locks must be released before the output bitmap is used.
       source.UnlockBits(targetData);
       target.UnlockBits(outData);
+      if (source != original)
+        source.Dispose();
       return target;
     }
 
@@ -67,6 +70,7 @@ namespace ACEAssembly
       int width = source.Width;
       int height = source.Height;
       Rectangle bounds = new Rectangle(0, 0, width, height);
+      Bitmap original = source;
       if (source.PixelFormat != PixelFormat.Format24bppRgb)
         source = source.Clone(bounds, PixelFormat.Format24bppRgb);
       Bitmap target = new Bitmap(width, height, PixelFormat.Format24bppRgb);
@@ -100,6 +104,8 @@ namespace ACEAssembly
       }
       source.UnlockBits(targetData);
       target.UnlockBits(outData);
+      if (source != original)
+        source.Dispose();
       return target;
     }
 
@@ -108,6 +114,7 @@ namespace ACEAssembly
       int width = source.Width;
       int height = source.Height;
       Rectangle bounds = new Rectangle(0, 0, width, height);
+      Bitmap original = source;
       if (source.PixelFormat != PixelFormat.Format24bppRgb)
         source = source.Clone(bounds, PixelFormat.Format24bppRgb);
       Bitmap target = new Bitmap(width, height, PixelFormat.Format24bppRgb);
@@ -140,6 +147,8 @@ namespace ACEAssembly
       }
       source.UnlockBits(targetData);
       target.UnlockBits(outData);
+      if (source != original)
+        source.Dispose();
       return target;
     }
   }

@@ -47,8 +47,8 @@ namespace ACEAssembly
       }
       set
       {
-        // The sign is dropped and the value wraps at 360, so 400 becomes 40 and -30 becomes 30.
-        h = (float)Math.Abs(value) % 360;
+        // The value wraps at 360 either way, so 400 becomes 40 and -30 becomes 330.
+        h = ((value % 360) + 360) % 360;
       }
     }
 

@@ -33,12 +33,12 @@ namespace ACEAssembly
     private byte v;
 
     rgbTriple[] overlayRGB;
-    private bool overlayGammaApplied = true;
+    private bool overlayGammaApplied = false;
 
     public ProcAmpControl()
     {
-      // Only this constructor allocates the gamma table; instances from the byte constructor or
-      // RGBToYUV have none, so YUVtoRGB skips the lookup for them.
+      // Only this constructor allocates the gamma table up front; SetOverlayGamma allocates it for
+      // instances from the byte constructor or RGBToYUV. YUVtoRGB skips the lookup until it is set.
       overlayRGB = new rgbTriple[256];
     }
 
@@ -156,6 +156,9 @@ namespace ACEAssembly
 
     public void SetOverlayGamma(float fGamma)
     {
+      if (overlayRGB == null)
+        overlayRGB = new rgbTriple[256];
+      overlayGammaApplied = true;
       for (int i = 0; i < 256; i++)
       {
         // Entry i is round(255·(i/255)^(1/gamma)), the same curve for all three channels; gamma 2

@@ -68,6 +68,7 @@ namespace PRIRETIA.ACE.Tests
         {
             HSL hsl = new HSL(400, 1.5f, -1);
             Assert.AreEqual(40f, hsl.Hue);
+            Assert.AreEqual(330f, new HSL(-30, 1, 0.5f).Hue);
             Assert.AreEqual(1f, hsl.Saturation);
             Assert.AreEqual(0f, hsl.Luminance);
             AreEqual(Color.FromArgb(0, 0, 0), hsl.RGB, "luminance 0");
@@ -139,14 +140,18 @@ namespace PRIRETIA.ACE.Tests
             AreEqual(new ProcAmpControl(0, 255, 0).YUVtoRGB, pac.YUVtoRGB, "clamped");
 
             pac = new ProcAmpControl();
-            pac.SetOverlayGamma(2);
             pac.RGBtoYUV(64, 64, 64);
+            AreEqual(Color.FromArgb(64, 64, 64), pac.YUVtoRGB, "no gamma set");
+            pac.SetOverlayGamma(2);
             AreEqual(Color.FromArgb(128, 128, 128), pac.YUVtoRGB, "gamma 2");
             pac.RGBtoYUV(255, 255, 255);
             AreEqual(Color.White, pac.YUVtoRGB, "gamma 2 white");
             pac.SetOverlayGamma(1);
             pac.RGBtoYUV(64, 64, 64);
             AreEqual(Color.FromArgb(64, 64, 64), pac.YUVtoRGB, "gamma 1");
+            pac = ProcAmpControl.RGBToYUV(Color.FromArgb(64, 64, 64));
+            pac.SetOverlayGamma(2);
+            AreEqual(Color.FromArgb(128, 128, 128), pac.YUVtoRGB, "gamma 2 after RGBToYUV");
         }
 
         [Test]
