@@ -232,6 +232,7 @@ namespace PRIRETIA.ACE.AEM.Nunit.Test
          proc.StartInfo.WorkingDirectory = directory;
          proc.StartInfo.Arguments = "Debug Runtime";
          proc.Start();
+         proc.Dispose();
 
          Object connection = null;
          for (int wait = 0; wait < 60; ++wait)
@@ -552,18 +553,20 @@ namespace PRIRETIA.ACE.AEM.Nunit.Test
       private void ReadConfigParameter(string paramName, ref int setting)
       {
          string settingStr = ConfigurationManager.AppSettings[paramName];
-         if (settingStr != null)
+         int value;
+         if (settingStr != null && int.TryParse(settingStr, out value))
          {
-            int.TryParse(settingStr, out setting);
+            setting = value;
          }
       }
 
       private void ReadConfigParameter(string paramName, ref bool setting)
       {
          string settingStr = ConfigurationManager.AppSettings[paramName];
-         if (settingStr != null)
+         bool value;
+         if (settingStr != null && bool.TryParse(settingStr, out value))
          {
-            bool.TryParse(settingStr, out setting);
+            setting = value;
          }
       }
 
