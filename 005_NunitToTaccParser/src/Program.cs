@@ -29,9 +29,9 @@ namespace NunitToTaccParser
 
         private static void Transform(string nunitFile, string xsltFile, string taccFile)
         {
-            var nunitReader = new XmlTextReader(nunitFile);
+            using var nunitReader = new XmlTextReader(nunitFile);
             nunitReader.XmlResolver = null;
-            var xsltReader = new XmlTextReader(xsltFile);
+            using var xsltReader = new XmlTextReader(xsltFile);
             xsltReader.XmlResolver = null;
 
             XslCompiledTransform xsltCompiler = new XslCompiledTransform();
