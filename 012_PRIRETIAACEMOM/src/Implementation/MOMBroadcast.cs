@@ -47,7 +47,9 @@ namespace PRIRETIA.ACE.MOM.Implementation
                         IMOM_ = null;
                     }
                 }
+                proc.Dispose();
             }
+            CurrentProcess.Dispose();
         }
 
         /// <summary>

@@ -36,7 +36,8 @@ namespace PRIRETIA.ACE.MOM.Test.Implementation
             }
             catch
             {
-                // nothing we can do here
+                // nothing we can do here but drop the object of an earlier connection
+                IMOM = null;
             }
             // return whether a valid, actionable object was obtained
             return IMOM != null;
@@ -51,7 +52,8 @@ namespace PRIRETIA.ACE.MOM.Test.Implementation
             }
             catch
             {
-                // nothing we can do here
+                // nothing we can do here but drop the object of an earlier connection
+                CLIMOM = null;
             }
             // return whether a valid, actionable object was obtained
             return CLIMOM != null;
