@@ -882,8 +882,7 @@ namespace C4
 
          private void InvokeEventDelegates(SCCAA sccaa, RuntimeEventDelegate delegates)
          {
-            string eventLevelData = "";
-            eventLevelData = Enum.GetName(typeof(EventLevel), EventLevel_) + ":" + sccaa.InstanceName;
+            string eventLevelData = Enum.GetName(typeof(EventLevel), EventLevel_) + ":" + sccaa.InstanceName;
             
             Delegate[] delegateArray = delegates.GetInvocationList();
             foreach (Delegate sink in delegateArray)
@@ -1130,8 +1129,8 @@ namespace C4
          }
       }
 
-      private const int NullArgument = -2147220729;
-      private const int ConnectionPointDestroyed = -2147220728;
+      private const int NullArgument = (int)C4Errors.HRESULT_INVALID_ARGS;
+      private const int ConnectionPointDestroyed = (int)C4Errors.HRESULT_CP_DESTROYED;
 
       private event RuntimeEventDelegate LanguageChangedEvent_;
       private event RuntimeEventDelegate RuntimeChangedEvent_;
