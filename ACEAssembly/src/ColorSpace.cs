@@ -25,25 +25,25 @@ namespace ACEAssembly
       if (source.PixelFormat != PixelFormat.Format24bppRgb)
         source = source.Clone(bounds, PixelFormat.Format24bppRgb);
       Bitmap target = new Bitmap(width, height, PixelFormat.Format24bppRgb);
-      BitmapData targetData = source.LockBits(bounds, ImageLockMode.ReadOnly,
+      BitmapData sourceData = source.LockBits(bounds, ImageLockMode.ReadOnly,
                                       PixelFormat.Format24bppRgb);
       BitmapData outData = target.LockBits(bounds, ImageLockMode.ReadWrite,
                                       PixelFormat.Format24bppRgb);
       // 3 bytes per pixel RGB
-      int pixelByteOffset = targetData.Stride - width * 3;
+      int pixelByteOffset = sourceData.Stride - width * 3;
 
       // Rows are padded to a multiple of 4 bytes: width 5 gives 15 pixel bytes in a 16-byte
       // stride, so both pointers skip 1 byte at each row end. Source and output share width and
       // format, so one offset serves both.
-      byte* t = (byte*)(void*)targetData.Scan0;
-      byte* o = (byte*)(void*)outData.Scan0;
+      byte* s = (byte*)sourceData.Scan0;
+      byte* o = (byte*)outData.Scan0;
       for (int y = 0; y < height; ++y)
       {
         for (int x = 0; x < width; ++x)
         {
           // 24-bit pixels lie in memory as blue, green, red, hence the reversed indices here and
           // in the writes below.
-          HSL hsl = HSL.FromRGB(t[2], t[1], t[0]);
+          HSL hsl = HSL.FromRGB(s[2], s[1], s[0]);
           // The setter clamps, so factor 1.5 turns luminance 0.6 into 0.9 and 0.8 into 1.
           hsl.Luminance *= factor;
           Color rgb = hsl.RGB;
@@ -51,14 +51,14 @@ namespace ACEAssembly
           o[1] = rgb.G;
           o[2] = rgb.R;
 
-          t += 3;
+          s += 3;
           o += 3;
         }
         o += pixelByteOffset;
-        t += pixelByteOffset;
+        s += pixelByteOffset;
       }
       // Both locks must be released before the output bitmap is used.
-      source.UnlockBits(targetData);
+      source.UnlockBits(sourceData);
       target.UnlockBits(outData);
       if (source != original)
         source.Dispose();
@@ -74,20 +74,20 @@ namespace ACEAssembly
       if (source.PixelFormat != PixelFormat.Format24bppRgb)
         source = source.Clone(bounds, PixelFormat.Format24bppRgb);
       Bitmap target = new Bitmap(width, height, PixelFormat.Format24bppRgb);
-      BitmapData targetData = source.LockBits(bounds, ImageLockMode.ReadOnly,
+      BitmapData sourceData = source.LockBits(bounds, ImageLockMode.ReadOnly,
                                       PixelFormat.Format24bppRgb);
       BitmapData outData = target.LockBits(bounds, ImageLockMode.ReadWrite,
                                       PixelFormat.Format24bppRgb);
       // 3 bytes per pixel RGB
-      int pixelByteOffset = targetData.Stride - width * 3;
+      int pixelByteOffset = sourceData.Stride - width * 3;
 
-      byte* t = (byte*)(void*)targetData.Scan0;
-      byte* o = (byte*)(void*)outData.Scan0;
+      byte* s = (byte*)sourceData.Scan0;
+      byte* o = (byte*)outData.Scan0;
       for (int y = 0; y < height; ++y)
       {
         for (int x = 0; x < width; ++x)
         {
-          HSL hsl = HSL.FromRGB(t[2], t[1], t[0]);
+          HSL hsl = HSL.FromRGB(s[2], s[1], s[0]);
           // Hue is multiplied by a fifth of the factor: factor 5 leaves it unchanged and factor 10
           // turns 100 degrees into 200, with results wrapping at 360.
           hsl.Hue *= (factor * 0.2f);
@@ -96,13 +96,13 @@ namespace ACEAssembly
           o[1] = rgb.G;
           o[2] = rgb.R;
 
-          t += 3;
+          s += 3;
           o += 3;
         }
         o += pixelByteOffset;
-        t += pixelByteOffset;
+        s += pixelByteOffset;
       }
-      source.UnlockBits(targetData);
+      source.UnlockBits(sourceData);
       target.UnlockBits(outData);
       if (source != original)
         source.Dispose();
@@ -118,20 +118,20 @@ namespace ACEAssembly
       if (source.PixelFormat != PixelFormat.Format24bppRgb)
         source = source.Clone(bounds, PixelFormat.Format24bppRgb);
       Bitmap target = new Bitmap(width, height, PixelFormat.Format24bppRgb);
-      BitmapData targetData = source.LockBits(bounds, ImageLockMode.ReadOnly,
+      BitmapData sourceData = source.LockBits(bounds, ImageLockMode.ReadOnly,
                                       PixelFormat.Format24bppRgb);
       BitmapData outData = target.LockBits(bounds, ImageLockMode.ReadWrite,
                                       PixelFormat.Format24bppRgb);
       // 3 bytes per pixel RGB
-      int pixelByteOffset = targetData.Stride - width * 3;
+      int pixelByteOffset = sourceData.Stride - width * 3;
 
-      byte* t = (byte*)(void*)targetData.Scan0;
-      byte* o = (byte*)(void*)outData.Scan0;
+      byte* s = (byte*)sourceData.Scan0;
+      byte* o = (byte*)outData.Scan0;
       for (int y = 0; y < height; ++y)
       {
         for (int x = 0; x < width; ++x)
         {
-          HSL hsl = HSL.FromRGB(t[2], t[1], t[0]);
+          HSL hsl = HSL.FromRGB(s[2], s[1], s[0]);
           // Factor 0 turns every pixel grey; the setter caps saturation at 1.
           hsl.Saturation *= factor;
           Color rgb = hsl.RGB;
@@ -139,13 +139,13 @@ namespace ACEAssembly
           o[1] = rgb.G;
           o[2] = rgb.R;
 
-          t += 3;
+          s += 3;
           o += 3;
         }
         o += pixelByteOffset;
-        t += pixelByteOffset;
+        s += pixelByteOffset;
       }
-      source.UnlockBits(targetData);
+      source.UnlockBits(sourceData);
       target.UnlockBits(outData);
       if (source != original)
         source.Dispose();

@@ -62,7 +62,7 @@ namespace ACEAssembly
       set
       {
         // Out-of-range results are clamped, so 0.8 scaled by 1.5 is stored as 1.
-        s = (float)Math.Max(Math.Min(1, value), 0);
+        s = Math.Max(Math.Min(1, value), 0);
       }
     }
     // corrects luminance value
@@ -74,7 +74,7 @@ namespace ACEAssembly
       }
       set
       {
-        l = (float)Math.Max(Math.Min(1, value), 0);
+        l = Math.Max(Math.Min(1, value), 0);
       }
     }
 

@@ -33,19 +33,19 @@ namespace ACEAssembly
 
         public Single Contrast
         {
-            set { this.fContrast = (value >= 100.0f) ? value - 100.0f : (value - 100.0f) * (Single)0.7; }
+            set { this.fContrast = (value >= 100.0f) ? value - 100.0f : (value - 100.0f) * 0.7f; }
             get { return this.fContrast; }
         }
 
         public Single Gamma
         {
-            set { this.fGamma = value * (float)3.0 / (Single)8.0; }
+            set { this.fGamma = value * 3.0f / 8.0f; }
             get { return this.fGamma; }
         }
 
         public Single Hue
         {
-            set { this.fHue = (value + 30.0f) * (Single)0.1001; }
+            set { this.fHue = (value + 30.0f) * 0.1001f; }
             get { return this.fHue; }
         }
 

@@ -56,22 +56,21 @@ namespace ACEAssembly
     {
       get
       {
-        float r = (float)y - 16;
-        float g = (float)u - 128;
-        float b = (float)v - 128;
+        float c = y - 16;
+        float d = u - 128;
+        float e = v - 128;
 
-        // Despite their names, the locals Y, U and V hold red, green and blue.
-        byte Y = (byte)Math.Max(Math.Min(1.1643835f * r + b * 1.5960271f + 0.5f, 255), 0);
-        byte U = (byte)Math.Max(Math.Min(1.1643835f * r - g * 0.3917616f - b * 0.8129681f + 0.5f, 255), 0);
-        byte V = (byte)Math.Max(Math.Min(1.1643835f * r + g * 2.017231f + 0.5f, 255), 0);
+        byte R = (byte)Math.Max(Math.Min(1.1643835f * c + e * 1.5960271f + 0.5f, 255), 0);
+        byte G = (byte)Math.Max(Math.Min(1.1643835f * c - d * 0.3917616f - e * 0.8129681f + 0.5f, 255), 0);
+        byte B = (byte)Math.Max(Math.Min(1.1643835f * c + d * 2.017231f + 0.5f, 255), 0);
 
         if (overlayGammaApplied && overlayRGB != null)
         {
-          Y = overlayRGB[Y].rgbtRed;
-          U = overlayRGB[U].rgbtGreen;
-          V = overlayRGB[V].rgbtBlue;
+          R = overlayRGB[R].rgbtRed;
+          G = overlayRGB[G].rgbtGreen;
+          B = overlayRGB[B].rgbtBlue;
         }
-        return Color.FromArgb(Y, U, V);
+        return Color.FromArgb(R, G, B);
       }
     }
 
@@ -79,17 +78,17 @@ namespace ACEAssembly
     {
       // The added 0.5 rounds before the byte cast; across 0..255 inputs, y stays within 16..235
       // and u and v within 16..240.
-      y = (byte)(0.25781 * (float)R + 0.5039 * (float)G + 0.0977 * (float)B + 0.5 + 16.0);
-      u = (byte)(-0.1484 * (float)R - 0.289 * (float)G + 0.4375 * (float)B + 0.5 + 128.0);
-      v = (byte)(0.43752 * (float)R - 0.3672 * (float)G - 0.07 * (float)B + 0.5 + 128.0);
+      y = (byte)(0.25781 * R + 0.5039 * G + 0.0977 * B + 0.5 + 16.0);
+      u = (byte)(-0.1484 * R - 0.289 * G + 0.4375 * B + 0.5 + 128.0);
+      v = (byte)(0.43752 * R - 0.3672 * G - 0.07 * B + 0.5 + 128.0);
     }
 
     // converts RGB color to YUV color space
     public static ProcAmpControl RGBToYUV(Color c)
     {
-      byte y = (byte)(0.25781 * (float)c.R + 0.5039 * (float)c.G + 0.0977 * (float)c.B + 0.5 + 16.0);
-      byte u = (byte)(-0.1484 * (float)c.R - 0.289 * (float)c.G + 0.4375 * (float)c.B + 0.5 + 128.0);
-      byte v = (byte)(0.43752 * (float)c.R - 0.3672 * (float)c.G - 0.07 * (float)c.B + 0.5 + 128.0);
+      byte y = (byte)(0.25781 * c.R + 0.5039 * c.G + 0.0977 * c.B + 0.5 + 16.0);
+      byte u = (byte)(-0.1484 * c.R - 0.289 * c.G + 0.4375 * c.B + 0.5 + 128.0);
+      byte v = (byte)(0.43752 * c.R - 0.3672 * c.G - 0.07 * c.B + 0.5 + 128.0);
 
       return new ProcAmpControl(y, u, v);
     }
