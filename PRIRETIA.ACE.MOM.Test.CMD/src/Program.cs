@@ -15,7 +15,7 @@ namespace PRIRETIA.ACE.MOM.Test.CMD
                 || String.Compare(args[1], "Shutdown", StringComparison.InvariantCultureIgnoreCase) == 0))
             {
                 MOMBroadcast broadcast = new MOMBroadcast();
-                broadcast.BroadcastMessagetoAllMOM(new string[] { args[1] });
+                broadcast.BroadcastMessageToAllMOM(new string[] { args[1] });
             }
             else
             {

@@ -19,14 +19,12 @@ namespace PRIRETIA.ACE.MOM.Implementation
         /// </summary>
         readonly string MOMProcessName = "MOM";
 
-        private IMOM IMOM_;
-
         /// <summary>
         /// This function is used to broadcast the messages received from the lower layers
         /// to all the MOM registered on this particular machine
         /// </summary>
-        /// <param name="message_"></param>
-        public void BroadcastMessagetoAllMOM(string[] message_)
+        /// <param name="message"></param>
+        public void BroadcastMessageToAllMOM(string[] message)
         {
             //iterate through the processes on this machine and send the messages to all
             // MOM running on the specific machine
@@ -39,12 +37,11 @@ namespace PRIRETIA.ACE.MOM.Implementation
                     proc.ProcessName.Equals(MOMProcessName, StringComparison.InvariantCultureIgnoreCase))
                 {
                     //Connect to the MOM objects registered on this machine
-                    IMOM_ = ConnectMOMObject(proc.Id) as IMOM;
+                    IMOM mom = ConnectMOMObject(proc.Id) as IMOM;
                     //Send the messages.
-                    if (IMOM_ != null)
+                    if (mom != null)
                     {
-                        IMOM_.HandleCLICommand(message_);
-                        IMOM_ = null;
+                        mom.HandleCLICommand(message);
                     }
                 }
                 proc.Dispose();
@@ -60,19 +57,13 @@ namespace PRIRETIA.ACE.MOM.Implementation
         /// <returns>IMBRO</returns>
         private IMBRO ConnectMOMObject(int PID)
         {
-            String uri;
-            IMBRO theObject = null;
-
-            uri =   "ipc://ACE.IPC." + PID + "/Communications";
+            String uri = "ipc://ACE.IPC." + PID + "/Communications";
 
             IServices theService = (IServices)Activator.GetObject(
                                     typeof(Services),
                                     uri);
-            // get a reference to the MOM process
-            theObject = theService.GetObjectRef("MOM");
-
-            // return a reference to the MOM object
-            return theObject;
+            // get and return a reference to the MOM object of that process
+            return theService.GetObjectRef("MOM");
         }
     }
 }

@@ -14,7 +14,7 @@ namespace PRIRETIA.ACE.MOM.Test.Implementation
         private static readonly string MOM_Implementation_Name = "MOM";
         private static readonly string MOM_Test_Name = "MOM.Test";
 
-        private IMOMTest IMOM;
+        private IMOMTest TestMOM;
 
         private IMOM CLIMOM; // variable for CLI commands as opposed to TACC commands
 
@@ -32,15 +32,15 @@ namespace PRIRETIA.ACE.MOM.Test.Implementation
         {
             try
             {// try to connect
-                IMOM = Communications.ConnectToObject(MOM_Implementation_Name) as IMOMTest;
+                TestMOM = Communications.ConnectToObject(MOM_Implementation_Name) as IMOMTest;
             }
             catch
             {
                 // nothing we can do here but drop the object of an earlier connection
-                IMOM = null;
+                TestMOM = null;
             }
             // return whether a valid, actionable object was obtained
-            return IMOM != null;
+            return TestMOM != null;
         }
         
         // Connect function for CLI commands as well.
@@ -62,56 +62,56 @@ namespace PRIRETIA.ACE.MOM.Test.Implementation
         public void StartComponent(string component)
         {
             string[] parameters = { "Test", "start", component };
-            IMOM.ReceiveTestMessage(parameters);
+            TestMOM.ReceiveTestMessage(parameters);
         }
 
         public void StopComponent(string component)
         {
             string[] parameters = { "Test", "stop", component };
-            IMOM.ReceiveTestMessage(parameters);
+            TestMOM.ReceiveTestMessage(parameters);
         }
 
         public void Shutdown()
         {
             string[] parameters = { "Test", "shutdown" };
-            IMOM.ReceiveTestMessage(parameters);
+            TestMOM.ReceiveTestMessage(parameters);
         }
 
         public void LogOff()
         {
             string[] parameters = { "Test", "logoff" };
-            IMOM.ReceiveTestMessage(parameters);
+            TestMOM.ReceiveTestMessage(parameters);
         }
 
         public void FastUserSwitch()
         {
             string[] parameters = { "Test", "fastuserswitch" };
-            IMOM.ReceiveTestMessage(parameters);
+            TestMOM.ReceiveTestMessage(parameters);
         }
 
         public void Resume()
         {
             string[] parameters = { "Test", "resume" };
-            IMOM.ReceiveTestMessage(parameters);
+            TestMOM.ReceiveTestMessage(parameters);
         }
 
         public void ReStart()
         {
             string[] parameters = { "Test", "restart" };
-            IMOM.ReceiveTestMessage(parameters);
+            TestMOM.ReceiveTestMessage(parameters);
         }
 
         public void Install()
         {
             string[] parameters = { "Test", "install" };
-            IMOM.ReceiveTestMessage(parameters);
+            TestMOM.ReceiveTestMessage(parameters);
         }
 
         public void HandleTACCCommands(string[] command)
         {
             if (Connect())
             {
-                IMOM.ReceiveTestMessage(command);
+                TestMOM.ReceiveTestMessage(command);
             }
         }
 
