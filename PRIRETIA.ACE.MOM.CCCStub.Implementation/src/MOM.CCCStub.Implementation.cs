@@ -6,8 +6,6 @@ using System.Threading;
 using PRIRETIA.ACE.MOM.Foundation;
 using PRIRETIA.ACE.LOG.Foundation;
 
-using FA = PRIRETIA.ACE.LOG.Foundation;
-
 namespace PRIRETIA.ACE.MOM.CCCStub.Implementation
 {
   public enum DebugAction
@@ -255,8 +253,8 @@ namespace PRIRETIA.ACE.MOM.CCCStub.Implementation
     }
     #endregion
 
-    #region SendAttched
-    public bool SendAttched(int PID)
+    #region SendAttach
+    public bool SendAttach(int PID)
     {
       if (AttachDebugAction == DebugAction.Healthy)
       {
@@ -293,8 +291,8 @@ namespace PRIRETIA.ACE.MOM.CCCStub.Implementation
     }
     #endregion
 
-    #region SendDettached
-    public bool SendDettach(int PID)
+    #region SendDetach
+    public bool SendDetach(int PID)
     {
       try
       {
@@ -326,11 +324,11 @@ namespace PRIRETIA.ACE.MOM.CCCStub.Implementation
       // ********************************************
       // MOM_Debug and CCC Debug
       //
-      string[] SPythonServerName = { "MOM", "CCCStub" };
+      string[] settingsPath = { "MOM", "CCCStub" };
 
       try
       {
-        AttachDebugAction = (DebugAction)int.Parse(PRIRETIA.ACE.LOG.Foundation.Private.Settings.ReadSetting(SPythonServerName, "AttachedSetting"));
+        AttachDebugAction = (DebugAction)int.Parse(PRIRETIA.ACE.LOG.Foundation.Private.Settings.ReadSetting(settingsPath, "AttachedSetting"));
       }
       catch
       {
@@ -339,7 +337,7 @@ namespace PRIRETIA.ACE.MOM.CCCStub.Implementation
 
       try
       {
-        StartRunTimeDebugAction = (DebugAction)int.Parse(PRIRETIA.ACE.LOG.Foundation.Private.Settings.ReadSetting(SPythonServerName, "StartRunTimeSetting"));
+        StartRunTimeDebugAction = (DebugAction)int.Parse(PRIRETIA.ACE.LOG.Foundation.Private.Settings.ReadSetting(settingsPath, "StartRunTimeSetting"));
       }
       catch
       {
@@ -348,7 +346,7 @@ namespace PRIRETIA.ACE.MOM.CCCStub.Implementation
 
       try
       {
-        StartComponentDebugAction = (DebugAction)int.Parse(PRIRETIA.ACE.LOG.Foundation.Private.Settings.ReadSetting(SPythonServerName, "StartComponentSetting"));
+        StartComponentDebugAction = (DebugAction)int.Parse(PRIRETIA.ACE.LOG.Foundation.Private.Settings.ReadSetting(settingsPath, "StartComponentSetting"));
       }
       catch
       {
@@ -357,7 +355,7 @@ namespace PRIRETIA.ACE.MOM.CCCStub.Implementation
 
       try
       {
-        StopComponentDebugAction = (DebugAction)int.Parse(PRIRETIA.ACE.LOG.Foundation.Private.Settings.ReadSetting(SPythonServerName, "StopComponentSetting"));
+        StopComponentDebugAction = (DebugAction)int.Parse(PRIRETIA.ACE.LOG.Foundation.Private.Settings.ReadSetting(settingsPath, "StopComponentSetting"));
       }
       catch
       {
@@ -366,7 +364,7 @@ namespace PRIRETIA.ACE.MOM.CCCStub.Implementation
 
       try
       {
-        QuiesceDebugAction = (DebugAction)int.Parse(PRIRETIA.ACE.LOG.Foundation.Private.Settings.ReadSetting(SPythonServerName, "QuiesceSetting"));
+        QuiesceDebugAction = (DebugAction)int.Parse(PRIRETIA.ACE.LOG.Foundation.Private.Settings.ReadSetting(settingsPath, "QuiesceSetting"));
       }
       catch
       {
@@ -375,7 +373,7 @@ namespace PRIRETIA.ACE.MOM.CCCStub.Implementation
 
       try
       {
-        ExitDebugAction = (DebugAction)int.Parse(PRIRETIA.ACE.LOG.Foundation.Private.Settings.ReadSetting(SPythonServerName, "ExitSetting"));
+        ExitDebugAction = (DebugAction)int.Parse(PRIRETIA.ACE.LOG.Foundation.Private.Settings.ReadSetting(settingsPath, "ExitSetting"));
       }
       catch
       {

@@ -56,7 +56,7 @@ namespace PRIRETIA.ACE.MOM.CCCStub
             }
 
             CCCStub_ = new CCCStub_Implementation(isCCC0);
-            // Subscribed before SendAttched so that traffic raised during the attach already
+            // Subscribed before SendAttach so that traffic raised during the attach already
             // reaches the log.
             CCCStub_.ReportCommunication += new CCCStub_Implementation.StringDelegate(CCCStub__ReportCommunication);
 
@@ -66,7 +66,7 @@ namespace PRIRETIA.ACE.MOM.CCCStub
 
             // Reports the attach outcome only; the form keeps running on failure, and DoExit will
             // still try to detach.
-            if (CCCStub_.SendAttched(PID))
+            if (CCCStub_.SendAttach(PID))
             {
                 UpdateStatus("Attached Successfully");
             }
@@ -201,7 +201,7 @@ namespace PRIRETIA.ACE.MOM.CCCStub
             // detach is sent.
             if (CCCStub_ != null)
             {
-                if (CCCStub_.SendDettach(PID))
+                if (CCCStub_.SendDetach(PID))
                 {
                     UpdateStatus("Deteched Successfull");
                 }

@@ -297,8 +297,8 @@ namespace PRIRETIA.ACE.MOM.Tests
             CollectionAssert.IsEmpty(ccc0.Quiesce(), "the list is cleared");
             CollectionAssert.IsEmpty(other.Quiesce());
             Until(() => { lock (events) return events.Contains("Quiesce:I am Quiesced") && events.Contains("Exit:I am Exiting"); });
-            Assert.IsFalse(ccc0.SendAttched(1), "no MOM");
-            Assert.IsFalse(ccc0.SendDettach(1), "no MOM");
+            Assert.IsFalse(ccc0.SendAttach(1), "no MOM");
+            Assert.IsFalse(ccc0.SendDetach(1), "no MOM");
         }
 
         [Test]
@@ -310,7 +310,7 @@ namespace PRIRETIA.ACE.MOM.Tests
             ccc.ReportCommunication += (s, t) => { };
             Dictionary<string, ThreadStart> calls = new Dictionary<string, ThreadStart>
             {
-                { "Attach Exception", () => ccc.SendAttched(1) },
+                { "Attach Exception", () => ccc.SendAttach(1) },
                 { "Start Run Time Exception", () => ccc.Start("RunTime", null) },
                 { "Start Component Exception", () => ccc.Start("Display", null) },
                 { "Stop Component Exception", () => ccc.Stop("Display") },
