@@ -146,7 +146,7 @@ namespace PRIRETIA.ACE.AEM.Nunit.Test
 
       private void RunLoadTest()
       {
-         int ecectedEventsNumber = 0;
+         int expectedEventsNumber = 0;
          foreach (TestSource source in TestSources_)
          {
             string sourceName = source.Descriptor.Name;
@@ -168,7 +168,7 @@ namespace PRIRETIA.ACE.AEM.Nunit.Test
                   {
                      RunData runData = Bindings_[descriptor];
                      runData.RunNumber += eventRunNumber;
-                     ecectedEventsNumber += eventRunNumber;
+                     expectedEventsNumber += eventRunNumber;
                   }
                }
             }
@@ -178,10 +178,10 @@ namespace PRIRETIA.ACE.AEM.Nunit.Test
 
          Console.WriteLine ();
          Console.WriteLine("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!");
-         Console.WriteLine("! " + ecectedEventsNumber + " action invocations are expected.");
+         Console.WriteLine("! " + expectedEventsNumber + " action invocations are expected.");
          Console.WriteLine("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!");
 
-         TestSinkManager_.StartLoadTest(ecectedEventsNumber, LOAD_TEST_TEST_FINISH_TIMEOUT);
+         TestSinkManager_.StartLoadTest(expectedEventsNumber, LOAD_TEST_TEST_FINISH_TIMEOUT);
 
          while (!TestSinkManager_.IsTestFinished)
          {
@@ -193,9 +193,9 @@ namespace PRIRETIA.ACE.AEM.Nunit.Test
          foreach (BindingDescriptor descriptor in Bindings_.Keys)
          {
             Assert.IsTrue(testResults.ContainsKey(descriptor));
-            RunData expectedRunnData = Bindings_[descriptor];
+            RunData expectedRunData = Bindings_[descriptor];
             RunData reportedRunData = testResults[descriptor];
-            Assert.AreEqual(expectedRunnData.RunNumber, reportedRunData.RunNumber);
+            Assert.AreEqual(expectedRunData.RunNumber, reportedRunData.RunNumber);
          }
       }
 
@@ -537,7 +537,7 @@ namespace PRIRETIA.ACE.AEM.Nunit.Test
          return events[0];
       }
 
-      private BindingDescriptor GetRandomBunding()
+      private BindingDescriptor GetRandomBinding()
       {
          int index = RandomGenerator_.Next(0, Bindings_.Count);
          Dictionary<BindingDescriptor, RunData>.Enumerator enumerator = Bindings_.GetEnumerator();
@@ -546,8 +546,7 @@ namespace PRIRETIA.ACE.AEM.Nunit.Test
             enumerator.MoveNext();
          }
 
-         BindingDescriptor currentDescriptor = enumerator.Current.Key;
-         return currentDescriptor;
+         return enumerator.Current.Key;
       }
 
       private void ReadConfigParameter(string paramName, ref int setting)
@@ -661,7 +660,7 @@ namespace PRIRETIA.ACE.AEM.Nunit.Test
 
             if (DEVELOPER)
             {
-               key.SetValue(REG_LOCATION_VALUE_NAME, AppDomain.CurrentDomain.BaseDirectory.ToString());
+               key.SetValue(REG_LOCATION_VALUE_NAME, AppDomain.CurrentDomain.BaseDirectory);
             }
             else
             {
@@ -812,7 +811,7 @@ namespace PRIRETIA.ACE.AEM.Nunit.Test
                remove = false;
             if (remove) //remove binding
             {
-               BindingDescriptor descriptor = GetRandomBunding();
+               BindingDescriptor descriptor = GetRandomBinding();
                Bindings_.Remove(descriptor);
                EventManager_.Unbind(descriptor);
                TestSinkManager_.ReportBindingRemoved(descriptor);

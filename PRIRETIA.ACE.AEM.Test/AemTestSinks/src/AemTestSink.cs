@@ -58,8 +58,7 @@ namespace PRIRETIA.ACE.AEM.Test
 	    {
 		EventsCollection eventsCollection = eventArgs as EventsCollection;
 
-		var eventsColection = eventsCollection.Events;
-		foreach(EventsCollectionItem item in eventsColection)
+		foreach(EventsCollectionItem item in eventsCollection.Events)
 		{
 		    var testEvent = item.EventArgs as TestEvent;
 		    BindingDescriptor bindingDescriptor = new BindingDescriptor(SinkName_, ActionName_, testEvent.SourceName, testEvent.Name, true);

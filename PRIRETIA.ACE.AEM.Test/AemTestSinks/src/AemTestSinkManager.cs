@@ -81,7 +81,7 @@ namespace PRIRETIA.ACE.AEM.Test
 	    TestFinishedTimeout_ = testFinishedTimeout;
 
 	    Thread monitorThread = new Thread(BindingTestActionMonitor);
-	    Timer timer = new Timer(BindingTestStoper, null, TestFinishedTimeout_, Timeout.Infinite);
+	    Timer timer = new Timer(BindingTestStopper, null, TestFinishedTimeout_, Timeout.Infinite);
 	    monitorThread.Start();
 	    monitorThread.Join();
 	    timer.Dispose();
@@ -89,9 +89,9 @@ namespace PRIRETIA.ACE.AEM.Test
 	    return BindingTestError_;
 	}
 
-	internal void ReportActionExecution(BindingDescriptor bindingDescriptor, long eventCreated, long eventRecieved)
+	internal void ReportActionExecution(BindingDescriptor bindingDescriptor, long eventCreated, long eventReceived)
 	{
-	    EventData actionExecutionData = new EventData(bindingDescriptor, eventCreated, eventRecieved);
+	    EventData actionExecutionData = new EventData(bindingDescriptor, eventCreated, eventReceived);
 	    EventQueue_.Enqueue(actionExecutionData);
 	    QueueSemaphore_.Release(1);
 	}
@@ -119,7 +119,7 @@ namespace PRIRETIA.ACE.AEM.Test
 	    }
 	}
 
-	private void BindingTestStoper(object state)
+	private void BindingTestStopper(object state)
 	{
 	    EventQueue_.Enqueue(new BindingTestFinished());
 	    QueueSemaphore_.Release(1);
@@ -172,15 +172,15 @@ namespace PRIRETIA.ACE.AEM.Test
 
 	private bool ProcessEventData(EventData eventData)
 	{
-	    BindingDescriptor bindingDescritor = eventData.BindingDescritor;
+	    BindingDescriptor bindingDescriptor = eventData.BindingDescriptor;
 
-	    bool bindingExist = Bindings_.ContainsKey(bindingDescritor);
+	    bool bindingExist = Bindings_.ContainsKey(bindingDescriptor);
 	    if(!bindingExist)
 	    {
 		BindingTestError_ =  "Failed. Event arrived before the binding has been created.";
 		return false;
 	    }
-	    RunData runData = Bindings_[bindingDescritor];
+	    RunData runData = Bindings_[bindingDescriptor];
 	    if(!runData.Enabled)
 	    {
 		if(eventData.EventCreated > runData.Time)
@@ -215,13 +215,13 @@ namespace PRIRETIA.ACE.AEM.Test
 		    {
 			continue;
 		    }
-		    BindingDescriptor bindingDescritor = eventData.BindingDescritor;
+		    BindingDescriptor bindingDescriptor = eventData.BindingDescriptor;
 
-		    if(!Bindings_.ContainsKey(bindingDescritor))
+		    if(!Bindings_.ContainsKey(bindingDescriptor))
 		    {
-			Bindings_[bindingDescritor] = new RunData();
+			Bindings_[bindingDescriptor] = new RunData();
 		    }
-		    RunData runData = Bindings_[bindingDescritor];
+		    RunData runData = Bindings_[bindingDescriptor];
 		    ++runData.RunNumber;
 		}
 

@@ -37,20 +37,20 @@ namespace PRIRETIA.ACE.AEM.Test
 
     public sealed class EventData
     {
-	private BindingDescriptor BindingDescritor_;
-	public BindingDescriptor BindingDescritor{ get { return BindingDescritor_; } }
+	private BindingDescriptor BindingDescriptor_;
+	public BindingDescriptor BindingDescriptor{ get { return BindingDescriptor_; } }
 
 	private long EventCreated_;
 	public long EventCreated { get { return EventCreated_; } }
 
-	private long EventRecieved_;
-	public long EventRecieved { get { return EventRecieved_; } }
+	private long EventReceived_;
+	public long EventReceived { get { return EventReceived_; } }
 
-	public EventData(BindingDescriptor bindingDescriptor, long eventCreated, long eventRecieved)
+	public EventData(BindingDescriptor bindingDescriptor, long eventCreated, long eventReceived)
 	{
-	    BindingDescritor_ = bindingDescriptor;
+	    BindingDescriptor_ = bindingDescriptor;
 	    EventCreated_ = eventCreated;
-	    EventRecieved_ =  eventRecieved;
+	    EventReceived_ =  eventReceived;
 	}
     }
 

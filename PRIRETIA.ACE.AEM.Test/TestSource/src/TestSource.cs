@@ -26,7 +26,7 @@ namespace PRIRETIA.ACE.AEM.Test
 
         Dictionary<string, Timer> EventTimers_ = new Dictionary<string,Timer>();
 
-        readonly int MaxEevents_ = 15;
+        readonly int MaxEvents_ = 15;
         readonly int MinEvents_ = 25;
 
         static int SourceCount_ = 0;
@@ -48,7 +48,7 @@ namespace PRIRETIA.ACE.AEM.Test
             using (testPublisherkey)
             {
                 MinEvents_ = (int)testPublisherkey.GetValue(REG_MIN_EVENTS_PER_SOURCE);
-                MaxEevents_ = (int)testPublisherkey.GetValue(REG_MAX_EVENTS_PER_SOURCE);
+                MaxEvents_ = (int)testPublisherkey.GetValue(REG_MAX_EVENTS_PER_SOURCE);
             }
         }
 
@@ -99,7 +99,7 @@ namespace PRIRETIA.ACE.AEM.Test
         {
             if (this.SupportedEvents_ == null)
             {
-                int numberOfEvents = RandomGenerator_.Next(MinEvents_, MaxEevents_);
+                int numberOfEvents = RandomGenerator_.Next(MinEvents_, MaxEvents_);
                 this.SupportedEvents_ = new List<TestSourceEventDescriptor>(numberOfEvents);
                 for (int i = 0; i < numberOfEvents; ++i)
                     this.SupportedEvents_.Add(new TestSourceEventDescriptor(this.Descriptor.Name,"TestSourceEvent" + i));
