@@ -101,8 +101,6 @@ namespace PRIRETIA.ACE.MOM.CCCStub.Implementation
     #region Start
     public bool Start(string componentName, string[] args)
     {
-      bool status = true;
-
       StringDelegate del = ReportCommunication;
       if (del != null)
       {
@@ -143,7 +141,7 @@ namespace PRIRETIA.ACE.MOM.CCCStub.Implementation
           }
         }
       }
-      return status;
+      return true;
     }
     #endregion
 
